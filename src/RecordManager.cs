@@ -1,9 +1,15 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// Reads the stored score, round and time; a time of zero means no game has been recorded.
+/// Shows the stored score, round and time in the records panel; a time of zero means no game has
+/// been recorded, and the panel's own texts stand.
 /// </summary>
 public class RecordManager : MonoBehaviour {
+
+	public Text txtScore;
+	public Text txtRound;
+	public Text txtTime;
 
 	void Start ()
 	{
@@ -14,6 +20,9 @@ public class RecordManager : MonoBehaviour {
 		if(time != 0f)
 		{
 			System.TimeSpan gameTime = System.TimeSpan.FromSeconds(time);
+			txtScore.text = score.ToString();
+			txtRound.text = round.ToString();
+			txtTime.text = string.Format("{0}:{1:00}", (int)gameTime.TotalMinutes, gameTime.Seconds);
 		}
 	}
 }

@@ -67,12 +67,12 @@ public class SaveManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Writes the keys only, with no Save call, so these rely on a later PlayerPrefs.Save or a
-	/// normal shutdown to reach disk.
+	/// Saved at once, since the title's quit ends the process without a normal shutdown.
 	/// </summary>
 	public void SaveSettings()
 	{
 		PlayerPrefsX.SetBool("Music",GlobalSettings.Music);
 		PlayerPrefsX.SetBool("Audio",GlobalSettings.Audio);
+		PlayerPrefs.Save();
 	}
 }
