@@ -77,7 +77,7 @@ namespace UnityEngine
 			return t.gameObject;
 		}
 
-		public static IEnumerable<T> Live<T>() => objects.Where(o => !o.IsDestroyed && o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
+		public static List<T> Live<T>() => objects.Where(o => !o.IsDestroyed && o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 
 		public static T FindObjectOfType<T>() where T : Component => Live<T>().FirstOrDefault();
 
@@ -97,9 +97,10 @@ namespace UnityEngine
 				o.destroyed = true;
 			objects = stay.ToList();
 			Scene = name;
-			_scenes.Find(s => s.name == name).build();
+			int index = _scenes.FindIndex(s => s.name == name);
+			_scenes[index].build();
 			foreach (var b in stay.SelectMany(o => o.components.OfType<MonoBehaviour>()))
-				Send(b, "OnLevelWasLoaded", _scenes.FindIndex(s => s.name == name));
+				Send(b, "OnLevelWasLoaded", index);
 		}
 
 		public static void Wait(float seconds)
@@ -159,7 +160,7 @@ namespace UnityEngine
 
 		static void Triggers()
 		{
-			var colliders = Live<Collider2D>().ToList();
+			var colliders = Live<Collider2D>();
 			var touching = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
