@@ -88,7 +88,10 @@ public class Enemy : MonoBehaviour {
 
     public void Die()
     {
-        
+        // Hits in the same frame as a death would otherwise count and reward it again.
+        if (!_alive)
+            return;
+
         SoundManager.Singleton.PlayEnemyDeathSound();
 
         // Stops any running shake and recentres first, so overlapping deaths do not leave the

@@ -23,8 +23,7 @@ public class RecordButton : MonoBehaviour {
 
 		if(!Opened)
 		{
-			// Relative move, so it only lands correctly when starting from the closed position.
-			transform.DOLocalMoveX(-100f, 0.5f).SetRelative();
+			transform.DOLocalMoveX(_initialLocalPos.x - 100f, 0.5f);
 			Arrow.localScale = new Vector3(-1f,1f,1f);
 			Opened = true;
 		}

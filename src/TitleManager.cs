@@ -91,13 +91,11 @@ public class TitleManager : MonoBehaviour {
 	{
 		GlobalSettings.Music = on;
 
-		// Any case but turning music on while stopped leads to Stop, including on while already
-		// playing.
 		if(GlobalSettings.Music && Music.Singleton.MusicSource && !Music.Singleton.MusicSource.isPlaying)
 		{
 			Music.Singleton.MusicSource.Play();
 		}
-		else
+		else if(!GlobalSettings.Music && Music.Singleton.MusicSource)
 		{
 			Music.Singleton.MusicSource.Stop();
 		}

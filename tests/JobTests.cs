@@ -198,7 +198,10 @@ public class JobTests : IDisposable
 
 		Host.Wait(10f);
 		Assert.True(UIManager.Singleton.SliderFenceHealth.value < 100f);
-		for (int i = 0; i < 6; i++)
+		enemy.Hit(50);
+		enemy.Hit(50);
+		Assert.Equal("1", Shown("TextKills"));
+		for (int i = 0; i < 5; i++)
 			Scenes.Run("Enemy.Hit 50");
 		Assert.Equal("6", Shown("TextKills"));
 		Assert.Equal(1, GameManager.Singleton.ExtraDifficulty);
